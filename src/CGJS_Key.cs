@@ -439,7 +439,7 @@ namespace CGJS_Key_Tool {
           }
         }
         m_key = Machine_key(ip_addr, prod);
-        tmp_key = (String)grdProduct.Rows[indx].Cells[3].Value;
+        tmp_key = (String)grdProduct.Rows[indx].Cells[4].Value;
 
         String str = String.Format("# PRODUCT and KEY for CGJS CGI\n# NOTE:{0}\n# SERVER:{1}\nPRODUCT={2}\nKEY={3}\nMACHINE={4}", 
           tmp_key, ip_addr, prod, l_key, m_key);
@@ -615,7 +615,7 @@ namespace CGJS_Key_Tool {
         while(input.Peek() >= 0){
           string buf = input.ReadLine().Trim();
           if (buf.StartsWith("# SERVER:", StringComparison.Ordinal)) prod_obj[2] = buf.Substring(9);
-          else if (buf.StartsWith("# NOTE:", StringComparison.Ordinal)) prod_obj[3] = buf.Substring(7);
+          else if (buf.StartsWith("# NOTE:", StringComparison.Ordinal)) prod_obj[4] = buf.Substring(7);
           else if (buf.StartsWith("KEY=", StringComparison.Ordinal))    prod_obj[5] = buf.Substring(4);
           else if (buf.StartsWith("MACHINE=", StringComparison.Ordinal))    prod_obj[6] = buf.Substring(8);
           else if (buf.StartsWith("PRODUCT=", StringComparison.Ordinal)) prod_obj[1] = buf.Substring(8);
