@@ -16,8 +16,12 @@ namespace CGJS_Key_Tests {
       form.Dispose();
     }
 
+    private FieldInfo FieldInfo(string name) {
+      return typeof(CGJS_Key).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance);
+    }
+
     private object Field(string name) {
-      return typeof(CGJS_Key).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+      return FieldInfo(name).GetValue(form);
     }
 
     private object Call(string name, params object[] args) {
@@ -84,7 +88,7 @@ namespace CGJS_Key_Tests {
       grid.Rows[0].Cells[2].Value = "203.0.113.10";
       grid.Rows[0].Cells[4].Value = "main, east";
       string fname = Path.GetTempFileName();
-      typeof(CGJS_Key).GetField("g_fname", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(form, fname);
+      FieldInfo("g_fname").SetValue(form, fname);
       try {
         Call("btnSave_Click", form, EventArgs.Empty);
         Assert.Equal(new[] { "  1,ABCD-1234,203.0.113.10,,main/$#|#$/ east,,,", "  2,,,,,,,", "  3,,,,,,," },
