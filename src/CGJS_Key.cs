@@ -499,8 +499,6 @@ namespace CGJS_Key_Tool {
       }
 
       List<String[]> array = new List<string[]>();
-      grdProduct.Rows.Clear();
-      svr_checked = new Dictionary<string,int>();
 
       using(StreamReader input = new System.IO.StreamReader(fname, System.Text.Encoding.UTF8)){
         while( input.Peek() >= 0) {
@@ -513,6 +511,8 @@ namespace CGJS_Key_Tool {
         }
       }
       if (array.Count == 0) return;
+      grdProduct.Rows.Clear();
+      svr_checked = new Dictionary<string,int>();
 
       int rcnt;
       foreach(String[] tmp in array) {
@@ -548,7 +548,7 @@ namespace CGJS_Key_Tool {
           for(int indx = 0; indx < rows ; indx++) {
             string prod = get_cell_str(indx, 1);
             string ip_addr  = get_cell_str(indx, 2);
-            string str = (string)grdProduct.Rows[indx].Cells[4].Value;
+            string str = Convert.ToString(grdProduct.Rows[indx].Cells[4].Value);
             str = str.Replace(",","/$#|#$/");
             string line = String.Format("{0},{1},{2},{3},{4},{5},{6},{7}",grdProduct.Rows[indx].Cells[0].Value, 
                         prod, ip_addr,           grdProduct.Rows[indx].Cells[3].Value, str,  

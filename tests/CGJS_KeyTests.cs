@@ -28,6 +28,23 @@ namespace CGJS_Key_Tests {
       return typeof(CGJS_Key).GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, args);
     }
 
+    private object CallAnswering(string name, params string[] texts) {
+      int next = 0;
+      using (Timer timer = new Timer { Interval = 200 }) {
+        timer.Tick += (sender, e) => {
+          foreach (Form dialog in Application.OpenForms) {
+            if (dialog == form) continue;
+            if (next < texts.Length) dialog.ActiveControl.Text = texts[next];
+            next++;
+            dialog.AcceptButton.PerformClick();
+            return;
+          }
+        };
+        timer.Start();
+        return Call(name, form, EventArgs.Empty);
+      }
+    }
+
     private DataGridView Grid {
       get { return (DataGridView)Field("grdProduct"); }
     }
@@ -87,12 +104,35 @@ namespace CGJS_Key_Tests {
       grid.Rows[0].Cells[1].Value = "ABCD-1234";
       grid.Rows[0].Cells[2].Value = "203.0.113.10";
       grid.Rows[0].Cells[4].Value = "main, east";
+      grid.Rows[1].Cells[4].Value = null;
       string fname = Path.GetTempFileName();
       FieldInfo("g_fname").SetValue(form, fname);
       try {
-        Call("btnSave_Click", form, EventArgs.Empty);
+        CallAnswering("btnSave_Click");
         Assert.Equal(new[] { "  1,ABCD-1234,203.0.113.10,,main/$#|#$/ east,,,", "  2,,,,,,,", "  3,,,,,,," },
                      File.ReadAllLines(fname));
+      } finally {
+        File.Delete(fname);
+      }
+    }
+
+    [Fact]
+    public void ReadFillsGridFromCsvAndKeepsItOnWrongColumns() {
+      DataGridView grid = Shown();
+      grid.Rows[0].Cells[4].Value = "kept";
+      string fname = Path.GetTempFileName();
+      try {
+        File.WriteAllLines(fname, new[] { "  1,ABCD-1234,203.0.113.10", "  2,,,,,,," });
+        CallAnswering("btnRead_Click", fname);
+        Assert.Equal(new[] { "  1", "  2", "  3" }, Numbers(grid));
+        Assert.Equal("kept", grid.Rows[0].Cells[4].Value);
+        File.WriteAllLines(fname, new[] { "  1,ABCD-1234,203.0.113.10,,main/$#|#$/ east,K1,M1,", "  2,,,,,,," });
+        CallAnswering("btnRead_Click", fname);
+        Assert.Equal(new[] { "  1", "  2" }, Numbers(grid));
+        Assert.Equal("main, east", grid.Rows[0].Cells[4].Value);
+        Assert.Equal("可", grid.Rows[0].Cells[3].Value);
+        Assert.True(grid.Rows[0].Cells[2].ReadOnly);
+        Assert.Equal(fname, ((TextBox)Field("txtCurrentFile")).Text);
       } finally {
         File.Delete(fname);
       }
