@@ -103,7 +103,7 @@ namespace CGJS_Key_Tool {
       grdProduct.Rows.Add(new Object[] { 
         tmp.Substring(tmp.Length-3), values[1], values[2], values[3], values[4], values[5], 
         values[6], values[7]});
-      statusLabel.Text = String.Format("3行追加しました。", new Object []{} );
+      statusLabel.Text = "3行追加しました。";
       SetGridSize();
     }
 
@@ -174,7 +174,7 @@ namespace CGJS_Key_Tool {
 
     private async void btnChange_Server_Click(object sender, System.EventArgs e) {
       List<int> indices = new List<int>();
-      int obj, r_cnt = 0;
+      int r_cnt = 0;
       string url, prod;
 
       statusLabel.Text = "";
@@ -211,8 +211,7 @@ namespace CGJS_Key_Tool {
         Thread.Sleep(100);
       }
       netok = ((url_result != "###0###") ? 0 : 1);
-      foreach( int _obj in indices ){
-        obj = _obj;
+      foreach( int obj in indices ){
         if (netok != 0){
           prod = get_cell_str(obj, 1);
           url = String.Format(url_template, prod, 2);
@@ -385,8 +384,7 @@ namespace CGJS_Key_Tool {
 
       //********  create key file
       string fname, tmp, prod, m_key, l_key;
-      foreach( int _indx in indices) {
-        int indx = _indx;
+      foreach( int indx in indices) {
         prod = get_cell_str(indx, 1);
         string ip_addr = get_cell_str(indx, 2);
         tmp = String.Format("CGJS_{0}", ip_addr);
