@@ -37,7 +37,7 @@ namespace CGJS_Key_Tool {
     private DataGridViewTextBoxColumn Note;
     private DataGridViewTextBoxColumn Key;
     private DataGridViewTextBoxColumn KeyCode;
-    private DataGridViewTextBoxColumn MachineKey;
+    private DataGridViewTextBoxColumn Status;
     private Panel panlButtons;
 
     private void SetGridSize() {
@@ -144,11 +144,11 @@ namespace CGJS_Key_Tool {
       for(i = indices.Count-1; i >= 0 ; i--) {
         int x = indices[i];
         DataGridViewRow row = grdProduct.Rows[x];
-        var bb = (String)row.Cells[1].Value;   
+        var prod = (String)row.Cells[1].Value;   
         grdProduct.Rows.Remove(row);
         cnt++;
-        if ((bb != null) && (bb != "") && svr_checked.ContainsKey(bb)){
-          svr_checked.Remove(bb);
+        if ((prod != null) && (prod != "") && svr_checked.ContainsKey(prod)){
+          svr_checked.Remove(prod);
         }
       }
       for(i = 0; i < grdProduct.Rows.Count;) {
@@ -211,9 +211,9 @@ namespace CGJS_Key_Tool {
         Thread.Sleep(100);
       }
       netok = ((url_result != "###0###") ? 0 : 1);
-      foreach( int obj in indices ){
+      foreach( int indx in indices ){
         if (netok != 0){
-          prod = get_cell_str(obj, 1);
+          prod = get_cell_str(indx, 1);
           url = String.Format(url_template, prod, 2);
           for (int i = 0; i < 3; i++) {
             try {
@@ -226,18 +226,18 @@ namespace CGJS_Key_Tool {
             Thread.Sleep(100);
           }
           if (url_result == "###9###") {
-            MessageBox.Show(String.Format("{0}行目のライセンス '{1}' は既に2回サーバーを変更しています。", obj+1, prod), "エラー", 
+            MessageBox.Show(String.Format("{0}行目のライセンス '{1}' は既に2回サーバーを変更しています。", indx+1, prod), "エラー", 
                                   MessageBoxButtons.OK, MessageBoxIcon.Error);
             continue;
           }
           svr_checked.Add(prod,1);
         }
-        grdProduct.Rows[obj].Cells[2].Value = "";
-        grdProduct.Rows[obj].Cells[2].ReadOnly = false;
-        grdProduct.Rows[obj].Cells[2].Style.BackColor = System.Drawing.Color.White;
-        grdProduct.Rows[obj].Cells[3].Value = "";
-        grdProduct.Rows[obj].Cells[6].Value = "";
-        grdProduct.Rows[obj].Cells[7].Value = "";
+        grdProduct.Rows[indx].Cells[2].Value = "";
+        grdProduct.Rows[indx].Cells[2].ReadOnly = false;
+        grdProduct.Rows[indx].Cells[2].Style.BackColor = System.Drawing.Color.White;
+        grdProduct.Rows[indx].Cells[3].Value = "";
+        grdProduct.Rows[indx].Cells[6].Value = "";
+        grdProduct.Rows[indx].Cells[7].Value = "";
         r_cnt++;
       }
       this.Focus();
@@ -319,7 +319,7 @@ namespace CGJS_Key_Tool {
 
     private async void btnWrite_Key_Click(object sender, System.EventArgs e) {
       int f_cnt = 0;
-      string tmp_key;
+      string note;
       string mess = "";
       int need_key = 0, web_ok = 0;
       List<int> indices = new List<int>();
@@ -437,10 +437,10 @@ namespace CGJS_Key_Tool {
           }
         }
         m_key = Machine_key(ip_addr, prod);
-        tmp_key = (String)grdProduct.Rows[indx].Cells[4].Value;
+        note = (String)grdProduct.Rows[indx].Cells[4].Value;
 
         String str = String.Format("# PRODUCT and KEY for CGJS CGI\n# NOTE:{0}\n# SERVER:{1}\nPRODUCT={2}\nKEY={3}\nMACHINE={4}", 
-          tmp_key, ip_addr, prod, l_key, m_key);
+          note, ip_addr, prod, l_key, m_key);
         try {
           StreamWriter writer = new StreamWriter( fname, false, Encoding.UTF8 );
           writer.WriteLine(str);  //  後から読み込む行
@@ -742,7 +742,7 @@ namespace CGJS_Key_Tool {
       this.Note = new DataGridViewTextBoxColumn();
       this.Key = new DataGridViewTextBoxColumn();
       this.KeyCode = new DataGridViewTextBoxColumn();
-      this.MachineKey = new DataGridViewTextBoxColumn();
+      this.Status = new DataGridViewTextBoxColumn();
       this.txtCurrentFile = new TextBox();
       this.btnRead_Key = new Button();
       this.label1 = new Label();
@@ -841,7 +841,7 @@ namespace CGJS_Key_Tool {
       this.grdProduct.AllowUserToDeleteRows = false;
       this.grdProduct.ColumnHeadersHeight = 30;
       this.grdProduct.Columns.AddRange(new DataGridViewColumn[] {
-        this.No, this.Product, this.IP_Addr, this.MakeFile, this.Note, this.Key, this.KeyCode, this.MachineKey});
+        this.No, this.Product, this.IP_Addr, this.MakeFile, this.Note, this.Key, this.KeyCode, this.Status});
       this.grdProduct.Location = new Point(11, 39);
       this.grdProduct.Name = "grdProduct";
       this.grdProduct.RowHeadersWidthSizeMode = DataGridViewRowHeadersWidthSizeMode.AutoSizeToFirstHeader;
@@ -906,13 +906,13 @@ namespace CGJS_Key_Tool {
       this.KeyCode.SortMode = DataGridViewColumnSortMode.NotSortable;
       this.KeyCode.Visible = false;
       //
-      // MachineKey
+      // Status
       //
-      this.MachineKey.HeaderText = "ステータス";
-      this.MachineKey.Name = "MachineKey";
-      this.MachineKey.ReadOnly = true;
-      this.MachineKey.SortMode = DataGridViewColumnSortMode.NotSortable;
-      this.MachineKey.Visible = false;
+      this.Status.HeaderText = "ステータス";
+      this.Status.Name = "Status";
+      this.Status.ReadOnly = true;
+      this.Status.SortMode = DataGridViewColumnSortMode.NotSortable;
+      this.Status.Visible = false;
       //
       // txtCurrentFile
       //
